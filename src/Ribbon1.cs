@@ -216,7 +216,7 @@ namespace MiviRo
         /// 获取当前邮件项
         /// </summary>
         /// <returns></returns>
-        private MailItem GetCurMailItem()
+        internal static MailItem GetCurMailItem()
         {
             Microsoft.Office.Interop.Outlook.Application app = Globals.ThisAddIn.Application;
             Inspector inspector = app.ActiveInspector();
@@ -272,12 +272,12 @@ namespace MiviRo
             {
                 return;
             }
-            //如果点击本地附件转存文件云，会返回 忽略按钮状态
+            //如果点击保存到本地，会返回 忽略按钮状态
             else if (eRes == DialogResult.Ignore)
             {
                 DownLoadOrUpLoad(listLinks, true);
             }
-            //如果点击下载文件链接,会返回OK状态
+            //如果点击保存到我的文件,会返回OK状态
             else if (eRes == DialogResult.OK)
             {
                 DownLoadOrUpLoad(listLinks,false);
@@ -413,6 +413,47 @@ namespace MiviRo
         /// <param name="listLinks"></param>
         private void SaveAsLocal(List<Attachment> listLinks, string strPath)
         {
+            int nSaved = 0;
+            StringBuilder sbFailure = new StringBuilder();
+            HttpClient httpClient = new HttpClient();
+            foreach (Attachment aht in listLinks)
+            {
+                string strSavePath = strPath + @"\" + Path.GetFileName(aht.Name);
+                bool bSaved = false;
+                //邮件附件从临时目录复制
+                if (aht.Origin == AttachmentOrigin.LocalMailAttachment)
+                {
+                    try
+                    {
+                        File.Copy(PublicDefine.LocalTempFileSavePath + @"\" + Path.GetFileName(aht.Name), strSavePath, true);
+                        bSaved = true;
+                    }
+                    catch (System.Exception)
+                    {
+                    }
+                }
+                //文件云链接下载
+                else if (aht.Origin == AttachmentOrigin.MailHtmlLink)
+                {
+                    bSaved = httpClient.DownLoadFile(aht.Tag as string, strSavePath);
+                }
+
+                if (bSaved)
+                {
+                    nSaved++;
+                }
+                else
+                {
+                    sbFailure.Append("\r\n" + aht.Name);
+                }
+            }
+
+            string strMsg = "已保存 " + nSaved + " 个文件。";
+            if (sbFailure.Length > 0)
+            {
+                strMsg += "\r\n以下文件保存失败：" + sbFailure.ToString();
+            }
+            MessageBox.Show(strMsg, "提示");
         }
         /// <summary>
         /// 添加网络保存任务

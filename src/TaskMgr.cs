@@ -235,7 +235,8 @@ namespace MiviRo
                     httpClient = new HttpClient();
                     httpClient.Init();
                     //如果是上传文件
-                    if (disptile.FileType == TaskFileType.LocalMailAttachment)
+                    if (disptile.FileType == TaskFileType.LocalMailAttachment
+                        || disptile.FileType == TaskFileType.LocalUpLoadMakeYunAttachment)
                     {
                         httpClient.UpNetFile(disptile.TaskID);
                     }
@@ -312,6 +313,7 @@ namespace MiviRo
                         Thread.Sleep(20);
                     }
                     _listTaskInfo.Clear();
+                    _listTaskRet.Clear();
                 }
         }
 
