@@ -111,8 +111,15 @@ namespace MiviRo
                 // Substring match on the name; the first matching process wins.
                 if (p.ProcessName.Contains(strPrefix))
                 {
-                    // MainModule can throw Win32Exception when the process cannot be inspected.
-                    strFileName = p.MainModule.FileName;
+                    // MainModule throws Win32Exception when the process cannot be inspected; the
+                    // process still counts as found, with an empty path.
+                    try
+                    {
+                        strFileName = p.MainModule.FileName;
+                    }
+                    catch (System.ComponentModel.Win32Exception)
+                    {
+                    }
                     beHave = true;
                     break;
                 }
@@ -272,15 +279,15 @@ namespace MiviRo
             {
                 return;
             }
-            //如果点击保存到本地，会返回 忽略按钮状态
+            //如果点击本地附件转存文件云，会返回 忽略按钮状态
             else if (eRes == DialogResult.Ignore)
             {
-                DownLoadOrUpLoad(listLinks, true);
+                DownLoadOrUpLoad(listLinks, false);
             }
-            //如果点击保存到我的文件,会返回OK状态
+            //如果点击下载文件链接,会返回OK状态
             else if (eRes == DialogResult.OK)
             {
-                DownLoadOrUpLoad(listLinks,false);
+                DownLoadOrUpLoad(listLinks,true);
             }
         }
         /// <summary>
@@ -499,12 +506,7 @@ namespace MiviRo
             else
             {
                 TaskMgr.GetTaskMgr().Start();
-                //显示状态窗口
-                do
-                {
-                    Thread.Sleep(200);
-                }
-                while (!TaskMgr.GetTaskMgr().IsCompleted());
+                //显示状态窗口，窗口中刷新任务状态直到完成
                 TaskProgress form = new TaskProgress();
                 form.ShowDialog();
             }

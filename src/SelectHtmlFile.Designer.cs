@@ -55,7 +55,7 @@ namespace MiviRo
             // 
             // btnSaveLocal
             // 
-            this.btnSaveLocal.DialogResult = System.Windows.Forms.DialogResult.Ignore;
+            this.btnSaveLocal.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnSaveLocal.Location = new System.Drawing.Point(12, 218);
             this.btnSaveLocal.Name = "btnSaveLocal";
             this.btnSaveLocal.Size = new System.Drawing.Size(110, 27);
@@ -65,7 +65,7 @@ namespace MiviRo
             // 
             // btnSaveNet
             // 
-            this.btnSaveNet.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.btnSaveNet.DialogResult = System.Windows.Forms.DialogResult.Ignore;
             this.btnSaveNet.Location = new System.Drawing.Point(128, 218);
             this.btnSaveNet.Name = "btnSaveNet";
             this.btnSaveNet.Size = new System.Drawing.Size(110, 27);

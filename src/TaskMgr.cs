@@ -11,7 +11,7 @@ namespace MiviRo
     /// <summary>
     /// Process-wide upload queue, reached through GetTaskMgr. One monitor thread runs at most one
     /// task at a time. The fields below are read and written from both that thread and the caller's
-    /// thread with no lock.
+    /// thread; adding, clearing and indexing the lists take _objLock.
     /// </summary>
     public class TaskMgr
     {
@@ -29,6 +29,8 @@ namespace MiviRo
         private List<NetPlaceFile> _listTaskInfo = null;
 
         private List<TransmissionRet> _listTaskRet = null; //保存任务结果
+
+        private object _objLock = new object(); //任务列表锁
         
         private IUpLoadCallback _iUpLoadCallback = null; //保存回调
 
@@ -143,6 +145,8 @@ namespace MiviRo
         {
             _bStopMonitor = false;
             _taskMonitor = new Thread(new ThreadStart(TaskMonitor));
+            //后台线程，不阻止程序退出
+            _taskMonitor.IsBackground = true;
             _taskMonitor.Start();
         }
         /// <summary>
@@ -179,7 +183,10 @@ namespace MiviRo
                 }
             }
             // The monitor picks up the entry only while its TaskID is -1.
-            _listTaskInfo.Add(netFile);
+            lock (_objLock)
+            {
+                _listTaskInfo.Add(netFile);
+            }
         }
         /// <summary>
         /// 单线程执行任务
@@ -204,33 +211,37 @@ namespace MiviRo
 
                 for (int i = 0; i < _listTaskInfo.Count; i++)
                 {
-                    //找到第一个任务，未开始的任务
-                    if (_lCurTaskID != -1)
-                    {
-                        break;
-                    }
-
-                    NetPlaceFile disptile = _listTaskInfo[i];
-
-                    // A TaskID above -1 means the entry was already dispatched, so it is never run
-                    // again.
-                    if (disptile.TaskID > -1)
-                    {
-                        continue;
-                    }
-
-                    //如果是文件，则判断是否文件可读
-                    if (disptile.FileType == TaskFileType.LocalMailAttachment && IsAllowRead(disptile.FilePath))
-                    {
-                        continue;
-                    }
-                    
+                    NetPlaceFile disptile;
                     HttpClient httpClient = null;
-                    
-                    //先给个任务id代码
-                    disptile.TaskID = GetTaskCode();
-                    _listTaskInfo[i] = disptile;
-                    _lCurTaskID = disptile.TaskID;
+
+                    lock (_objLock)
+                    {
+                        //找到第一个任务，未开始的任务；任务停止或队列已清空则退出
+                        if (_lCurTaskID != -1 || _bCurStop || i >= _listTaskInfo.Count)
+                        {
+                            break;
+                        }
+
+                        disptile = _listTaskInfo[i];
+
+                        // A TaskID above -1 means the entry was already dispatched, so it is never
+                        // run again.
+                        if (disptile.TaskID > -1)
+                        {
+                            continue;
+                        }
+
+                        //如果是文件，则判断是否文件可读
+                        if (disptile.FileType == TaskFileType.LocalMailAttachment && IsAllowRead(disptile.FilePath))
+                        {
+                            continue;
+                        }
+
+                        //先给个任务id代码
+                        disptile.TaskID = GetTaskCode();
+                        _listTaskInfo[i] = disptile;
+                        _lCurTaskID = disptile.TaskID;
+                    }
                     //执行任务
                     httpClient = new HttpClient();
                     httpClient.Init();
@@ -245,7 +256,10 @@ namespace MiviRo
                         httpClient.DumpToMyFile(disptile.TaskID);
                     }
                     //登记任务结果
-                    RecordTaskRet(disptile.TaskID, httpClient.GetLastError);
+                    lock (_objLock)
+                    {
+                        RecordTaskRet(disptile.TaskID, httpClient.GetLastError);
+                    }
                 
                 }
             }
@@ -264,6 +278,8 @@ namespace MiviRo
                 _lCurTaskID = -1;
             }
 
+            //恢复Stop结束的监视
+            _bStop = false;
             //如果未启动监视线程
             if (_bStopMonitor)
             {
@@ -312,8 +328,11 @@ namespace MiviRo
                     {
                         Thread.Sleep(20);
                     }
-                    _listTaskInfo.Clear();
-                    _listTaskRet.Clear();
+                    lock (_objLock)
+                    {
+                        _listTaskInfo.Clear();
+                        _listTaskRet.Clear();
+                    }
                 }
         }
 
@@ -337,9 +356,10 @@ namespace MiviRo
 
             try
             {
-                // Opening read-write serves as an exclusivity test: it fails while another process
-                // holds the file. The handle is closed at once.
-                pReadingfile = File.Open(strFileName, FileMode.Open, FileAccess.ReadWrite);
+                // Opening with no sharing serves as an exclusivity test: it fails while another
+                // process holds the file. Read access lets a read-only file pass. The handle is
+                // closed at once.
+                pReadingfile = File.Open(strFileName, FileMode.Open, FileAccess.Read);
             }
             catch (IOException)
             {
@@ -453,10 +473,13 @@ namespace MiviRo
         /// <returns></returns>
         public NetPlaceFile GetNetFile(long lTaskID)
         {
-            int nIndex = FindTask(lTaskID);
-            if (nIndex != -1)
+            lock (_objLock)
             {
-                return _listTaskInfo[nIndex];
+                int nIndex = FindTask(lTaskID);
+                if (nIndex != -1)
+                {
+                    return _listTaskInfo[nIndex];
+                }
             }
 
             // An unknown ID returns a default struct (TaskID 0, null strings), never null.
@@ -469,15 +492,18 @@ namespace MiviRo
         /// <param name="netFile"></param>
         public void SetNetFile(long lTaskID, NetPlaceFile netFile)
         {
-            int nIndex = FindTask(lTaskID);
-            if (nIndex != -1)
+            lock (_objLock)
             {
-                // Replaces the whole entry. The callback receives the list index, not the task ID.
-                _listTaskInfo[nIndex] = netFile;
-                //如果任务回调不为null
-                if (_iUpLoadCallback != null)
+                int nIndex = FindTask(lTaskID);
+                if (nIndex != -1)
                 {
-                    _iUpLoadCallback.ReturnTransmissionResult(nIndex);
+                    // Replaces the whole entry. The callback receives the list index, not the task ID.
+                    _listTaskInfo[nIndex] = netFile;
+                    //如果任务回调不为null
+                    if (_iUpLoadCallback != null)
+                    {
+                        _iUpLoadCallback.ReturnTransmissionResult(nIndex);
+                    }
                 }
             }
         }
@@ -493,13 +519,17 @@ namespace MiviRo
             //如果任务回调不为null
             if (_iUpLoadCallback != null)
             {
-                int nIndex = FindTask(lTaskID);
-                if (nIndex > -1)
+                int nIndex;
+                lock (_objLock)
                 {
-                    _nLastIndex = nIndex;
-                    NetPlaceFile info = _listTaskInfo[nIndex];
-                    info.State = TransmissionState.In;
-                    _listTaskInfo[nIndex] = info;
+                    nIndex = FindTask(lTaskID);
+                    if (nIndex > -1)
+                    {
+                        _nLastIndex = nIndex;
+                        NetPlaceFile info = _listTaskInfo[nIndex];
+                        info.State = TransmissionState.In;
+                        _listTaskInfo[nIndex] = info;
+                    }
                 }
                 _iUpLoadCallback.Start(nIndex);
             }
@@ -589,13 +619,16 @@ namespace MiviRo
             StringBuilder sb = new StringBuilder();
             // Messages are joined with no separator. The result is empty when every task succeeded
             // or none was recorded.
-            foreach (TransmissionRet ret in _listTaskRet)
+            lock (_objLock)
             {
-                if (ret.Completed)
+                foreach (TransmissionRet ret in _listTaskRet)
                 {
-                    continue;
+                    if (ret.Completed)
+                    {
+                        continue;
+                    }
+                    sb.Append(ret.Message);
                 }
-                sb.Append(ret.Message);
             }
 
             strErrorMsg = sb.ToString();

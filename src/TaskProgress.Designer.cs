@@ -28,11 +28,13 @@ namespace MiviRo
         /// </summary>
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             this.listTasks = new System.Windows.Forms.ListView();
             this.colName = ((System.Windows.Forms.ColumnHeader)(new System.Windows.Forms.ColumnHeader()));
             this.colState = ((System.Windows.Forms.ColumnHeader)(new System.Windows.Forms.ColumnHeader()));
             this.txtError = new System.Windows.Forms.TextBox();
             this.btnClose = new System.Windows.Forms.Button();
+            this.timerRefresh = new System.Windows.Forms.Timer(this.components);
             this.SuspendLayout();
             // 
             // listTasks
@@ -79,6 +81,12 @@ namespace MiviRo
             this.btnClose.Text = "关闭";
             this.btnClose.UseVisualStyleBackColor = true;
             // 
+            // timerRefresh
+            // 
+            this.timerRefresh.Enabled = true;
+            this.timerRefresh.Interval = 200;
+            this.timerRefresh.Tick += new System.EventHandler(this.timerRefresh_Tick);
+            // 
             // TaskProgress
             // 
             this.AcceptButton = this.btnClose;
@@ -107,5 +115,6 @@ namespace MiviRo
         private System.Windows.Forms.ColumnHeader colState;
         private System.Windows.Forms.TextBox txtError;
         private System.Windows.Forms.Button btnClose;
+        private System.Windows.Forms.Timer timerRefresh;
     }
 }

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace MiviRo
 {
     /// <summary>
-    /// 显示传输队列中每个任务的结果
+    /// 显示传输队列中每个任务的状态与结果，传输中定时刷新
     /// </summary>
     public partial class TaskProgress : Form
     {
@@ -16,6 +16,24 @@ namespace MiviRo
             {
                 ListViewItem item = listTasks.Items.Add(netFile.Name);
                 item.SubItems.Add(GetStateName(netFile.State));
+            }
+            ShowState();
+        }
+
+        private void timerRefresh_Tick(object sender, System.EventArgs e)
+        {
+            ShowState();
+        }
+
+        /// <summary>
+        /// 刷新任务状态与错误信息
+        /// </summary>
+        private void ShowState()
+        {
+            TaskMgr mgr = TaskMgr.GetTaskMgr();
+            for (int i = 0; i < listTasks.Items.Count && i < mgr.CurTaskCount; i++)
+            {
+                listTasks.Items[i].SubItems[1].Text = GetStateName(mgr.TransmissionInfo[i].State);
             }
 
             string strErrorMsg;

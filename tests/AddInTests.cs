@@ -38,6 +38,9 @@ public class AddInTests
     public void QueueUploadsAttachmentAndReportsServerError()
     {
         TempFile("上传.txt");
+        //Stop 结束监视线程之后，Start 恢复队列
+        TaskMgr.GetTaskMgr().Stop();
+        Thread.Sleep(300);
         string strError;
         List<NetPlaceFile> listDone = RunTasks(out strError, Upload("上传.txt", DirID("/A")), Upload("上传.txt", 12345));
 
@@ -70,43 +73,38 @@ public class AddInTests
     {
         string strLink = UploadLink("链接一.txt");
         SetMail(new[] { strLink, UploadLink("链接二.txt"), MissingLink(strLink) }, "附件一.txt", "附件二.txt");
-        List<string> listRows = null;
-        string strError = null;
-        Func<Form, bool> progress = form =>
-        {
-            if (form is TaskProgress)
-            {
-                listRows = AddInFixture.Find<ListView>(form, "listTasks").Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[1].Text).ToList();
-                strError = AddInFixture.Find<TextBox>(form, "txtError").Text;
-                AddInFixture.Click(form, "btnClose");
-            }
-            return form is TaskProgress;
-        };
 
-        AddInFixture.Run(() => ClickRibbon("保存附件"), form => form is SelectHtmlFile && AddInFixture.Click(form, "btnSaveNet"), AddInFixture.ChooseDir("/B"), progress);
+        AddInFixture.Run(() => ClickRibbon("保存附件"), form => form is SelectHtmlFile && AddInFixture.Click(form, "btnSaveNet"), AddInFixture.ChooseDir("/B"),
+            Progress("文件不存在", "附件一.txt 完成", "附件二.txt 完成", "链接一.txt 完成", "链接二.txt 完成", "没有.txt 失败"));
 
-        Assert.Equal(new[] { "附件一.txt 完成", "附件二.txt 完成", "链接一.txt 完成", "链接二.txt 完成", "没有.txt 失败" }, listRows);
-        Assert.Equal("文件不存在", strError);
         foreach (string strName in new[] { "附件一", "附件二", "链接一", "链接二" })
         {
             Assert.Equal(strName + "内容", File.ReadAllText(_fixture.Root + "/data/B/" + strName + ".txt"));
         }
         Assert.True(File.Exists(PublicDefine.LocalTempExplain + "/说明.txt"));
 
-        //再次保存，不选失败的链接：结果中没有上次的错误
+        //再次保存，不选失败的链接：结果中没有上次的错误；临时文件被删的附件一直等待，进度窗口照常显示
         AddInFixture.Run(() => ClickRibbon("保存附件"), form =>
         {
             if (form is SelectHtmlFile)
             {
                 AddInFixture.Find<CheckedListBox>(form, "listFiles").SetItemChecked(4, false);
+                File.Delete(PublicDefine.LocalTempFileSavePath + "/附件二.txt");
                 AddInFixture.Click(form, "btnSaveNet");
             }
             return form is SelectHtmlFile;
-        }, AddInFixture.ChooseDir("/B"), progress);
+        }, AddInFixture.ChooseDir("/B"), Progress(string.Empty, "附件一.txt 完成", "附件二.txt 等待", "链接一.txt 完成", "链接二.txt 完成"));
+    }
 
-        Assert.Equal(4, listRows.Count(r => r.EndsWith(" 完成")));
-        Assert.Equal(4, listRows.Count);
-        Assert.Equal(string.Empty, strError);
+    // 进度窗口显示这些行与错误信息后关闭它
+    private static Func<Form, bool> Progress(string strError, params string[] arrRows)
+    {
+        return form =>
+        {
+            bool bShown = form is TaskProgress && AddInFixture.Find<TextBox>(form, "txtError").Text == strError
+                && AddInFixture.Find<ListView>(form, "listTasks").Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[1].Text).SequenceEqual(arrRows);
+            return bShown && AddInFixture.Click(form, "btnClose");
+        };
     }
 
     [Fact]
