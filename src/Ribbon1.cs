@@ -506,7 +506,7 @@ namespace MiviRo
             else
             {
                 TaskMgr.GetTaskMgr().Start();
-                //显示状态窗口，窗口中刷新任务状态直到完成
+                //显示状态窗口，窗口中定时刷新任务状态
                 TaskProgress form = new TaskProgress();
                 form.ShowDialog();
             }
