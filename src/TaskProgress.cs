@@ -14,8 +14,8 @@ namespace MiviRo
             TaskMgr mgr = TaskMgr.GetTaskMgr();
             foreach (NetPlaceFile netFile in mgr.TransmissionInfo)
             {
-                ListViewItem item = listTasks.Items.Add(netFile.Name);
-                item.SubItems.Add(GetStateName(netFile.State));
+                //状态由ShowState填写
+                listTasks.Items.Add(netFile.Name).SubItems.Add(string.Empty);
             }
             ShowState();
         }
