@@ -211,7 +211,7 @@ namespace MiviRo
 
                 for (int i = 0; i < _listTaskInfo.Count; i++)
                 {
-                    NetPlaceFile disptile;
+                    NetPlaceFile netFile;
                     HttpClient httpClient = null;
 
                     lock (_objLock)
@@ -222,43 +222,43 @@ namespace MiviRo
                             break;
                         }
 
-                        disptile = _listTaskInfo[i];
+                        netFile = _listTaskInfo[i];
 
                         // A TaskID above -1 means the entry was already dispatched, so it is never
                         // run again.
-                        if (disptile.TaskID > -1)
+                        if (netFile.TaskID > -1)
                         {
                             continue;
                         }
 
                         //如果是文件，则判断是否文件可读
-                        if (disptile.FileType == TaskFileType.LocalMailAttachment && IsAllowRead(disptile.FilePath))
+                        if (netFile.FileType == TaskFileType.LocalMailAttachment && IsFileOccupied(netFile.FilePath))
                         {
                             continue;
                         }
 
                         //先给个任务id代码
-                        disptile.TaskID = GetTaskCode();
-                        _listTaskInfo[i] = disptile;
-                        _lCurTaskID = disptile.TaskID;
+                        netFile.TaskID = GetTaskCode();
+                        _listTaskInfo[i] = netFile;
+                        _lCurTaskID = netFile.TaskID;
                     }
                     //执行任务
                     httpClient = new HttpClient();
                     httpClient.Init();
                     //如果是上传文件
-                    if (disptile.FileType == TaskFileType.LocalMailAttachment
-                        || disptile.FileType == TaskFileType.LocalUpLoadMakeYunAttachment)
+                    if (netFile.FileType == TaskFileType.LocalMailAttachment
+                        || netFile.FileType == TaskFileType.LocalUpLoadMakeYunAttachment)
                     {
-                        httpClient.UpNetFile(disptile.TaskID);
+                        httpClient.UpNetFile(netFile.TaskID);
                     }
-                    else if (disptile.FileType == TaskFileType.MailHtmlYunAttachment)
+                    else if (netFile.FileType == TaskFileType.MailHtmlYunAttachment)
                     {
-                        httpClient.DumpToMyFile(disptile.TaskID);
+                        httpClient.DumpToMyFile(netFile.TaskID);
                     }
                     //登记任务结果
                     lock (_objLock)
                     {
-                        RecordTaskRet(disptile.TaskID, httpClient.GetLastError);
+                        RecordTaskRet(netFile.TaskID, httpClient.GetLastError);
                     }
                 
                 }
@@ -342,7 +342,7 @@ namespace MiviRo
         /// </summary>
         /// <param name="strFileName">文件名称</param>
         /// <returns></returns>
-        private bool IsAllowRead(string strFileName)
+        private bool IsFileOccupied(string strFileName)
         {
             // A missing file also returns true, meaning it is not ready to upload.
             if (!File.Exists(strFileName))
