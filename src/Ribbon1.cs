@@ -12,14 +12,14 @@ namespace MiviRo
 {
     public partial class Ribbon1
     { 
-        private static string _strLogXmlPath;
+        private static string _strLoginXmlPath;
         /// <summary>
         /// 登录状态文件路径
         /// </summary>
         public static string LoginXmlPath
         {
-            get { return _strLogXmlPath; }
-            set { _strLogXmlPath = value; }
+            get { return _strLoginXmlPath; }
+            set { _strLoginXmlPath = value; }
         }
 
         #region Ribbon1 加载
@@ -57,25 +57,24 @@ namespace MiviRo
         {
             string dorvetro = "DorveTro Box";
             string lfsclient = "LFSClient";
-            string strLoaclPath;
+            string strLocalPath;
             bool beValid = false;
             //获取dorvetro进程是否存活
-            if (ProcessExists(lfsclient, out strLoaclPath))
+            if (ProcessExists(lfsclient, out strLocalPath))
             {
                 // The LFSClient branch ignores the found process path and reads the status file
                 // under %AppData% instead.
-                strLoaclPath = Environment.GetEnvironmentVariable("AppData");
-                string[] rrList = Environment.GetCommandLineArgs();
+                strLocalPath = Environment.GetEnvironmentVariable("AppData");
 
-                LoginXmlPath = strLoaclPath + @"\Linkapp\LinkBoxLogStatus.xml";
+                LoginXmlPath = strLocalPath + @"\Linkapp\LinkBoxLogStatus.xml";
                 
                 beValid = true;
             }
-            else if (ProcessExists(dorvetro, out strLoaclPath))
+            else if (ProcessExists(dorvetro, out strLocalPath))
             {
                 // Keeps the text up to and including the last backslash, i.e. the exe's folder.
                 // For example, C:\x\a.exe becomes C:\x\ followed by data\LinkBoxLogStatus.xml.
-                LoginXmlPath = strLoaclPath.Substring(0, strLoaclPath.LastIndexOf("\\") + 1);
+                LoginXmlPath = strLocalPath.Substring(0, strLocalPath.LastIndexOf("\\") + 1);
                 LoginXmlPath += @"data\LinkBoxLogStatus.xml";
                 beValid = true;
             }
@@ -323,15 +322,15 @@ namespace MiviRo
                     return listNames;
                 }
 
-                foreach (Microsoft.Office.Interop.Outlook.Attachment ment in attachSelect)
+                foreach (Microsoft.Office.Interop.Outlook.Attachment attachment in attachSelect)
                 {
-                    string strName = GetAttachmentFileName(ment.FileName);
+                    string strName = GetAttachmentFileName(attachment.FileName);
                     if (strName == null)
                     {
                         continue;
                     }
                     //附件名称可能冲突,[如果文件名称相同时]
-                    ment.SaveAsFile(strTempPath + @"\" + strName);
+                    attachment.SaveAsFile(strTempPath + @"\" + strName);
 
                     listNames.Add(strName);
                 }
@@ -350,15 +349,15 @@ namespace MiviRo
                     return listNames;
                 }
 
-                foreach (Microsoft.Office.Interop.Outlook.Attachment ment in curMailItem.Attachments)
+                foreach (Microsoft.Office.Interop.Outlook.Attachment attachment in curMailItem.Attachments)
                 {
-                    string strName = GetAttachmentFileName(ment.FileName);
+                    string strName = GetAttachmentFileName(attachment.FileName);
                     if (strName == null)
                     {
                         continue;
                     }
                     //附件名称可能冲突,[如果文件名称相同时]
-                    ment.SaveAsFile(strTempPath + @"\" + strName);
+                    attachment.SaveAsFile(strTempPath + @"\" + strName);
                     listNames.Add(strName);
                 }
             }
@@ -466,18 +465,18 @@ namespace MiviRo
         /// 添加网络保存任务
         /// </summary>
         /// <param name="listLinks"></param>
-        /// <param name="longlDirID"></param>
+        /// <param name="longDirID"></param>
         /// <param name="strNetPath"></param>
         /// <param name="byteBelong"></param>
-        private void UpLoadTaskHandle(List<Attachment> listLinks, long longlDirID, string strNetPath, byte byteBelong)
+        private void UpLoadTaskHandle(List<Attachment> listLinks, long longDirID, string strNetPath, byte byteBelong)
         {
-            if (longlDirID < 0 || string.IsNullOrEmpty(strNetPath))
+            if (longDirID < 0 || string.IsNullOrEmpty(strNetPath))
             {
                 MessageBox.Show("参数错误，执行失败！");
                 return;
             }
 
-            bool isNotCreTempPath = true;
+            bool isTempPathCreated = true;
             foreach (Attachment aht in listLinks)
             {
                 //如果是附件本但是不存在
@@ -485,13 +484,13 @@ namespace MiviRo
                     && !Directory.Exists(PublicDefine.LocalTempFileSavePath))
                 {
                     // False means at least one mail attachment was left out of the queue.
-                    isNotCreTempPath = false;
+                    isTempPathCreated = false;
                     continue;
                 }
 
-                AddUpLoadTask( aht,longlDirID, strNetPath, byteBelong);
+                AddUpLoadTask( aht,longDirID, strNetPath, byteBelong);
             }
-            if (!isNotCreTempPath)
+            if (!isTempPathCreated)
             {
                 MessageBox.Show("本地临时文件夹创建失败，邮件附件无法保存！这将导致文件保存到我的网盘操作失败！");
             }
