@@ -12,10 +12,10 @@ namespace MiviRo
             InitializeComponent();
 
             TaskMgr mgr = TaskMgr.GetTaskMgr();
-            foreach (NetPlaceFile netFile in mgr.TransmissionInfo)
+            //监视线程此时可能正在改写队列中的项，按索引读取；状态由ShowState填写
+            for (int i = 0; i < mgr.CurTaskCount; i++)
             {
-                //状态由ShowState填写
-                listTasks.Items.Add(netFile.Name).SubItems.Add(string.Empty);
+                listTasks.Items.Add(mgr.TransmissionInfo[i].Name).SubItems.Add(string.Empty);
             }
             ShowState();
         }
