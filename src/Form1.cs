@@ -129,8 +129,10 @@ namespace MiviRo
 
             StringBuilder sbLinks = new StringBuilder();
             StringBuilder sbFailure = new StringBuilder();
-            foreach (NetPlaceFile netFile in mgr.TransmissionInfo)
+            //监视线程可能正在改写下一个任务，按索引读取
+            for (int i = 0; i < mgr.CurTaskCount; i++)
             {
+                NetPlaceFile netFile = mgr.TransmissionInfo[i];
                 //还有任务未完成
                 if (netFile.State == TransmissionState.Wait || netFile.State == TransmissionState.In)
                 {
